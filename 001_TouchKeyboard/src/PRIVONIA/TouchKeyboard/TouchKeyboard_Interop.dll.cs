@@ -137,6 +137,42 @@ namespace TouchKeyboard
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [global::System.Runtime.InteropServices.DispId(205)]
         void Unregister();
+
+        [global::System.Runtime.InteropServices.DispId(229)]
+        string ImeName
+        {
+            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
+            get;
+
+            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [param: global::System.Runtime.InteropServices.In][param: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
+            set;
+        }
+
+        [global::System.Runtime.InteropServices.DispId(201)]
+        string UserId
+        {
+            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
+            get;
+        }
+
+        [global::System.Runtime.InteropServices.DispId(202)]
+        string UserName
+        {
+            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
+            get;
+        }
+
+        [global::System.Runtime.InteropServices.DispId(203)]
+        string UserKey
+        {
+            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
+            get;
+        }
     }
 
     [global::System.Runtime.InteropServices.ComImport]
@@ -153,6 +189,20 @@ namespace TouchKeyboard
     [global::System.Runtime.InteropServices.ComVisible(false)]
     public delegate void IScreenKeyboardEvents_OnErrorHappenEventHandler([global::System.Runtime.InteropServices.In][global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)] string Msg);
 
+    [global::System.Runtime.InteropServices.ComEventInterface(typeof(global::TouchKeyboard.IScreenKeyboardEvents), typeof(global::TouchKeyboard.IScreenKeyboardEvents_EventProvider))]
+    [global::System.Runtime.InteropServices.ComVisible(false)]
+    public interface IScreenKeyboardEvents_Event
+    {
+        event global::TouchKeyboard.IScreenKeyboardEvents_OnErrorHappenEventHandler OnErrorHappen;
+    }
+
+    [global::System.Runtime.InteropServices.ComImport]
+    [global::System.Runtime.InteropServices.Guid("1D62EA6B-A2D2-4564-B055-32E4AD642A2C")]
+    [global::System.Runtime.InteropServices.CoClass(typeof(global::TouchKeyboard.ScreenKeyboardClass))]
+    public interface ScreenKeyboard : global::TouchKeyboard.IScreenKeyboard, global::TouchKeyboard.IScreenKeyboardEvents_Event
+    {
+    }
+
     [global::System.Runtime.InteropServices.ComImport]
     [global::System.Runtime.InteropServices.TypeLibType(global::System.Runtime.InteropServices.TypeLibTypeFlags.FCanCreate | global::System.Runtime.InteropServices.TypeLibTypeFlags.FControl)]
     [global::System.Runtime.InteropServices.Guid("8C358811-5C86-444A-9F51-0E4A782B1A9D")]
@@ -167,6 +217,42 @@ namespace TouchKeyboard
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [global::System.Runtime.InteropServices.DispId(205)]
         public virtual extern void Unregister();
+
+        [global::System.Runtime.InteropServices.DispId(229)]
+        public virtual extern string ImeName
+        {
+            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
+            get;
+
+            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [param: global::System.Runtime.InteropServices.In][param: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
+            set;
+        }
+
+        [global::System.Runtime.InteropServices.DispId(201)]
+        public virtual extern string UserId
+        {
+            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
+            get;
+        }
+
+        [global::System.Runtime.InteropServices.DispId(202)]
+        public virtual extern string UserName
+        {
+            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
+            get;
+        }
+
+        [global::System.Runtime.InteropServices.DispId(203)]
+        public virtual extern string UserKey
+        {
+            [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.BStr)]
+            get;
+        }
 
         public virtual extern event global::TouchKeyboard.IScreenKeyboardEvents_OnErrorHappenEventHandler OnErrorHappen;
     }
