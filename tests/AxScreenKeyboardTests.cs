@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using AxTouchKeyboard;
+using TouchKeyboardStubs;
 using Xunit;
 
 namespace TouchKeyboard.Tests
@@ -33,12 +34,13 @@ namespace TouchKeyboard.Tests
 		public void ControlEventsReachEachHandlerUntilItIsRemoved()
 		{
 			var control = new AxScreenKeyboard();
+			var multicaster = new AxScreenKeyboardEventMulticaster(control);
+			multicaster.OnErrorHappen("before any handler");
 			var first = new List<string>();
 			var second = new List<string>();
 			AxTouchKeyboard.IScreenKeyboardEvents_OnErrorHappenEventHandler firstHandler = (sender, e) => { Assert.Same(control, sender); first.Add(e.msg); };
 			control.OnErrorHappen += firstHandler;
 			control.OnErrorHappen += (sender, e) => { Assert.Same(control, sender); second.Add(e.msg); };
-			var multicaster = new AxScreenKeyboardEventMulticaster(control);
 
 			multicaster.OnErrorHappen("one");
 			control.OnErrorHappen -= firstHandler;
@@ -46,6 +48,34 @@ namespace TouchKeyboard.Tests
 
 			Assert.Equal(new[] { "one" }, first);
 			Assert.Equal(new[] { "one", "two" }, second);
+		}
+
+		[Fact]
+		public void RegisterReachesTheControlAndItsRefusalComesBackAsAnEvent()
+		{
+			var control = new AxScreenKeyboard();
+			new ScreenKeyboardStandIn().AttachTo(control);
+			var messages = new List<string>();
+			control.OnErrorHappen += (sender, e) => { Assert.Same(control, sender); messages.Add(e.msg); };
+
+			control.Register("Jane Doe", "ABCD-1234");
+			control.Unregister();
+
+			Assert.Contains("Jane Doe", Assert.Single(messages));
+			Assert.Equal("", control.UserId);
+			Assert.Equal("", control.UserName);
+			Assert.Equal("", control.UserKey);
+		}
+
+		[Fact]
+		public void ImeNameSetThroughTheControlIsReadBack()
+		{
+			var control = new AxScreenKeyboard();
+			new ScreenKeyboardStandIn().AttachTo(control);
+
+			control.ImeName = "Korean";
+
+			Assert.Equal("Korean", control.ImeName);
 		}
 	}
 }
