@@ -22,7 +22,7 @@ namespace TouchKeyboardStubs
 
 		public void Register(string Name, string Key)
 		{
-			foreach (IScreenKeyboardEvents sink in new List<IScreenKeyboardEvents>(sinks.Values))
+			foreach (IScreenKeyboardEvents sink in sinks.Values)
 				sink.OnErrorHappen("Licence registration refused for " + Name + ".");
 		}
 
@@ -57,7 +57,7 @@ namespace TouchKeyboardStubs
 			const BindingFlags instanceMember = BindingFlags.NonPublic | BindingFlags.Instance;
 			typeof(AxHost).GetField("instance", instanceMember).SetValue(control, this);
 			typeof(AxScreenKeyboard).GetMethod("AttachInterfaces", instanceMember).Invoke(control, null);
-			Advise(new AxScreenKeyboardEventMulticaster(control), out int cookie);
+			Advise(new AxScreenKeyboardEventMulticaster(control), out _);
 		}
 	}
 }
