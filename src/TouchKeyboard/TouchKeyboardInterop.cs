@@ -36,28 +36,8 @@ namespace TouchKeyboard
 
         private void Init()
         {
-            global::System.Runtime.InteropServices.ComTypes.IConnectionPoint connectionPoint = null;
-            global::System.Guid eventsIid = new global::System.Guid(new byte[16]
-            {
-                75,
-                153,
-                124,
-                94,
-                179,
-                137,
-                233,
-                70,
-                173,
-                90,
-                243,
-                124,
-                100,
-                237,
-                171,
-                100
-            });
-            m_ConnectionPointContainer.FindConnectionPoint(ref eventsIid, out connectionPoint);
-            m_ConnectionPoint = (global::System.Runtime.InteropServices.ComTypes.IConnectionPoint)(object)connectionPoint;
+            global::System.Guid eventsIid = typeof(global::TouchKeyboard.IScreenKeyboardEvents).GUID;
+            m_ConnectionPointContainer.FindConnectionPoint(ref eventsIid, out m_ConnectionPoint);
             m_aEventSinkHelpers = new global::System.Collections.ArrayList();
         }
 
@@ -73,9 +53,7 @@ namespace TouchKeyboard
                     }
 
                     global::TouchKeyboard.IScreenKeyboardEvents_SinkHelper sinkHelper = new global::TouchKeyboard.IScreenKeyboardEvents_SinkHelper();
-                    int cookie = 0;
-                    m_ConnectionPoint.Advise(sinkHelper, out cookie);
-                    sinkHelper.m_dwCookie = cookie;
+                    m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                     sinkHelper.m_OnErrorHappenDelegate = value;
                     m_aEventSinkHelpers.Add(sinkHelper);
                 }
